@@ -1,0 +1,7 @@
+/// <summary>
+/// Implemented by objects that react when a character controller hits them.
+/// </summary>
+public interface IColliderCharacterController 
+{
+    void OnCharacterControllerHit();
+}

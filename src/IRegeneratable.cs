@@ -1,0 +1,7 @@
+/// <summary>
+/// Implemented by objects that can regenerate themselves when Regenerate is called.
+/// </summary>
+public interface IRegeneratable
+{
+    void Regenerate();
+}
