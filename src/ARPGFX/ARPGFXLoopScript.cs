@@ -29,7 +29,7 @@ namespace ARPGFX
         IEnumerator EffectLoop()
         {
             //Prepare effect
-            GameObject effectPlayer = Instantiate(chosenEffect) as GameObject;
+            GameObject effectPlayer = Instantiate(chosenEffect);
             // The position is copied once, so the effect does not follow this object.
             effectPlayer.transform.position = transform.position;
 
